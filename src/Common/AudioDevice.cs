@@ -285,7 +285,7 @@ namespace Common
 
                 try
                 {
-                    property = _mmDevice.Properties[PropertyKeys.PKEY_DeviceFormatForUI];
+                    property = _mmDevice.Properties[CustomPropertyKeys.PKEY_DeviceFormatForUI];
                     b = (byte[])property.Value;
                 }
                 catch
