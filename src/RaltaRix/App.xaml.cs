@@ -14,6 +14,7 @@ namespace RaltaRix
         {
             base.OnStartup(e);
             JackId = uint.Parse(e.Args[1]);
+            LanguageManager.Manager.InitializeUILanguage(Resources);
 
             MainWindow = new Window();
             if (e.Args[0] == "render")
