@@ -8,6 +8,7 @@ namespace AudioDeviceManagerLib
     public enum ENhAcousticJack
     {
         CODEC_JACK_MIC_IN,
+        CODEC_JACK_LINE_IN,
         CODEC_JACK_SPDIF
     }
 

@@ -9,6 +9,7 @@ namespace RaltaRix.Tests
         [Theory]
         [InlineData(ENhLanguage.NH_GERMAN, "de-DE", "Deutsch")]
         [InlineData(ENhLanguage.NH_DANISH, "da-DK", "Danish")]
+        [InlineData(ENhLanguage.NH_PORTUGUESE_BR, "pt-BR", "Português")]
         [InlineData((ENhLanguage)99, null, null)]
         public void MapsLanguageToCodeAndName(ENhLanguage value, string codeName, string friendlyName)
         {

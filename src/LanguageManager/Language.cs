@@ -77,7 +77,7 @@ namespace LanguageManager
                     FriendlyName = "Polski";
                     break;
                 case ENhLanguage.NH_PORTUGUESE_BR:
-                    CodeName = "pt-PT";
+                    CodeName = "pt-BR";
                     FriendlyName = "Português";
                     break;
                 case ENhLanguage.NH_SPANISH:

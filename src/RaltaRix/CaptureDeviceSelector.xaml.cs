@@ -33,7 +33,7 @@ namespace RaltaRix
            // Jack info is loaded before the jack's function is set. The jack id comes from the
            // application object.
            audioDevices.InitializeRtJackInfo("10ec");
-           audioDevices.SetRtJackFunction(app.JackId, ((uint)ENhAcousticJack.CODEC_JACK_MIC_IN));
+           audioDevices.SetRtJackFunction(app.JackId, ((uint)ENhAcousticJack.CODEC_JACK_LINE_IN));
 
            Application.Current.MainWindow.Close();
         }
@@ -47,6 +47,15 @@ namespace RaltaRix
             DaltazoDeviceFilter filter = new DaltazoDeviceFilter();
             _micDevice = filter.GetDaltazoDevice(DataFlow.Capture, EAudioDeviceType.Microphone);
             _lineinDevice = filter.GetDaltazoDevice(DataFlow.Capture, EAudioDeviceType.LineLevel);                       
+        }
+
+        /// <summary>
+        /// The wrappers found on load are this control's to dispose.
+        /// </summary>
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            _micDevice?.Dispose();
+            _lineinDevice?.Dispose();
         }
     }
 }

@@ -83,6 +83,15 @@ namespace RaltaRix
             }
         }
 
+        /// <summary>
+        /// The wrappers found on load are this control's to dispose.
+        /// </summary>
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            _SpkDevice?.Dispose();
+            _SPDIFDeivce?.Dispose();
+        }
+
         
 
     }
