@@ -7,7 +7,6 @@ namespace AudioDeviceManagerLib
 {
     public enum ENhAcousticJack
     {
-        CODEC_JACK_MIC_IN,
         CODEC_JACK_LINE_IN,
         CODEC_JACK_SPDIF
     }
