@@ -15,7 +15,7 @@ namespace RaltaRix
     public partial class RenderDeviceSelector : UserControl
     {
         private AudioDevice _SpkDevice;
-        private AudioDevice _SPDIFDeivce;
+        private AudioDevice _SPDIFDevice;
         /// <summary>
         /// Created in UserControl_Loaded. The click handlers use it only when a speaker endpoint
         /// was found there.
@@ -75,9 +75,9 @@ namespace RaltaRix
                 _NSControl.SetNahimicFormFactorOverride(_SpkDevice.ID, ENahimicFormFactorOverride.NAHIMIC_FORM_FACTOR_HEADPHONES);
             }
             
-            _SPDIFDeivce = filter.GetDaltazoDevice(DataFlow.Render, EAudioDeviceType.SPDIF);
+            _SPDIFDevice = filter.GetDaltazoDevice(DataFlow.Render, EAudioDeviceType.SPDIF);
             // With no matching digital-output endpoint, its button is hidden.
-            if (_SPDIFDeivce == null)
+            if (_SPDIFDevice == null)
             {
                 SPDIFOut.Visibility = System.Windows.Visibility.Collapsed;
             }
@@ -89,7 +89,7 @@ namespace RaltaRix
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
             _SpkDevice?.Dispose();
-            _SPDIFDeivce?.Dispose();
+            _SPDIFDevice?.Dispose();
         }
 
         
