@@ -491,8 +491,6 @@ namespace Common
             {
                 try
                 {
-                    AudioDevice ad = (AudioDevice)obj;
-
                     return this.ID == (obj as AudioDevice).ID;
                 }
                 catch
