@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using AudioDeviceManagerLib;
 using Common;
 using NAudio.CoreAudioApi;
-using NAudio.Codecs;
 
 namespace RaltaRix
 {
